@@ -1,0 +1,41 @@
+namespace TigerLoaderCoreUtils
+{
+    public enum InfoCategory 
+    { 
+        Undefined, 
+        All, 
+        GeneralInfo, 
+        LHMIIdentifier, 
+        CPUIdentifier, 
+        Slot0Identifier, 
+        Slot0XGGIO130Identifier, 
+        Slot0XAGGIO130Identifier, 
+        Slot1Identifier, 
+        Slot2Identifier,
+        Slot3Identifier,
+        Slot4Identifier
+    };
+    public enum InfoName
+    {
+        Undefined,
+        Vendor,
+        Model,
+        IEDName,
+        OrderNumber,
+        ConfigurationName,
+        ProductionDate,
+        SwRevision,
+        SwNumber,
+        SwDate,
+        ModuleBOM,
+        InterfaceID,
+        HwRevision,
+        SerialNumber,
+        ManufacturingDate,
+        TestStationID,
+        TesterID,
+        TestDate,
+        MAC1,
+        MAC2,
+    };
+}
