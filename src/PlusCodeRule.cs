@@ -418,17 +418,17 @@ namespace TigerLoaderCoreUtils
                             {
                                 return false;
                             }
-
-                            // Decrease plusLenCounter.
-                            plusLenCounter--;
-
-                            // Check if plusLenCounter equals -1. If it equals -1
-                            // it means that session plus code and given plus code match.
-                            if (plusLenCounter == -1)
-                            {
-                                return true;
-                            }
                         }// !m_pluscode[i] = '?'
+
+                        // Decrease plusLenCounter, a '?' stands for one character too.
+                        plusLenCounter--;
+
+                        // Check if plusLenCounter equals -1. If it equals -1
+                        // it means that session plus code and given plus code match.
+                        if (plusLenCounter == -1)
+                        {
+                            return true;
+                        }
                     }// for.
 
                     // Match found.
