@@ -12,12 +12,38 @@ namespace TigerLoaderCoreUtils.Tests
         }
 
         [Fact]
+        public void GetPlusCodeRuleValuesMatchesExactQuestionMarkAndAsteriskRules()
+        {
+            PlusCodeRuleManager.ParsePlusCodeRules(new List<string> { "AB=\"A=1;B=2\"=\"Exact\"", "C?=\"Q=1\"=\"Question\"",
+                "*YZ=\"S=1\"=\"Start\"", "DE*=\"E=1\"=\"End\"" });
+
+            Assert.Equal(new[] { "A=1", "B=2" }, PlusCodeRuleManager.GetPlusCodeRuleValues("AB"));
+            Assert.Equal(new[] { "Q=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("CX"));
+            Assert.Equal(new[] { "S=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("XYZ"));
+            Assert.Equal(new[] { "E=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("DEF"));
+            Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("QQ"));
+        }
+
+        [Fact]
         public void QuestionMarkAfterLeadingAsteriskStandsForOneCharacter()
         {
             PlusCodeRuleManager.ParsePlusCodeRules(new List<string> { "*Z?=\"LD0.Z=3\"=\"Hybrid\"" });
 
-            Assert.Equal(new List<string> { "LD0.Z=3" }, PlusCodeRuleManager.GetPlusCodeRuleValues("XZY"));
+            Assert.Equal(new[] { "LD0.Z=3" }, PlusCodeRuleManager.GetPlusCodeRuleValues("XZY"));
             Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("XYZ"));
+        }
+
+        [Fact]
+        public void RulesAreKeptAsParsedAndFaultsAreRejected()
+        {
+            string line = "AB=\"A=1;B=2\"=\"Exact\"";
+            PlusCodeRuleManager.ParsePlusCodeRules(new List<string> { line });
+
+            Assert.Equal(line, PlusCodeRuleManager.GetPlusCoreRule("AB").PlusCodeRuleLine);
+            Exception unknown = Assert.Throws<Exception>(() => PlusCodeRuleManager.GetPlusCoreRule("CD"));
+            Assert.Contains("There is no plus code rule for plus code CD", unknown.Message);
+            Exception noEquals = Assert.Throws<Exception>(() => PlusCodeRuleManager.ParsePlusCodeRules(new List<string> { "AB" }));
+            Assert.Contains("Equal character not found.", noEquals.Message);
         }
     }
 }
