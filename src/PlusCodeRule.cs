@@ -448,13 +448,13 @@ namespace TigerLoaderCoreUtils
                             {
                                 return false;
                             }
-
-                            // Check if the plus counter match the session plus code length.
-                            if (i == plusCode.Length - 1)
-                            {
-                                return true;
-                            }
                         }// !m_plusCode[i] = '?'
+
+                        // Check if the plus counter match the session plus code length.
+                        if (i == plusCode.Length - 1)
+                        {
+                            return true;
+                        }
                     }// for.
 
                     // Match found.

@@ -25,12 +25,14 @@ namespace TigerLoaderCoreUtils.Tests
         }
 
         [Fact]
-        public void QuestionMarkAfterLeadingAsteriskStandsForOneCharacter()
+        public void QuestionMarkInHybridRuleStandsForOneCharacter()
         {
-            PlusCodeRuleManager.ParsePlusCodeRules(new List<string> { "*Z?=\"LD0.Z=3\"=\"Hybrid\"" });
+            PlusCodeRuleManager.ParsePlusCodeRules(new List<string> { "*Z?=\"LD0.Z=3\"=\"Hybrid\"", "A?B*=\"LD0.A=1\"=\"End\"" });
 
             Assert.Equal(new[] { "LD0.Z=3" }, PlusCodeRuleManager.GetPlusCodeRuleValues("XZY"));
             Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("XYZ"));
+            // A plus code that ends on the '?' matches as far as it goes, as with a '*' rule.
+            Assert.Equal(new[] { "LD0.A=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("AX"));
         }
 
         [Fact]
