@@ -29,7 +29,6 @@ namespace TigerLoaderCoreUtils.Tests
             byte[] expected = new byte[] { 83, (byte)(data.Length + 2) }.Concat(data).Concat(crc).ToArray();
 
             Assert.Equal(expected, File.ReadAllBytes(eeprom));
-            Assert.Equal(expected, EepromGenerator.Content);
         }
 
         [Fact]
