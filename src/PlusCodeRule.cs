@@ -313,11 +313,11 @@ namespace TigerLoaderCoreUtils
                         // Decrease plusLenCounter.
                         plusLenCounter--;
 
-                        // Check if plusLenCounter equals -1. If it equals -1
-                        // it means that session plus code and given plus code match.
+                        // Check if plusLenCounter equals -1. If it equals -1 the given
+                        // plus code has ended, and it matches only if the rule's characters did too.
                         if (plusLenCounter == -1)
                         {
-                            return true;
+                            return i == 1;
                         }
                     }// for.
 
@@ -336,10 +336,11 @@ namespace TigerLoaderCoreUtils
                             return false;
                         }
 
-                        // Check if the plus counter match the session plus code length.
+                        // Check if the given plus code has ended. It matches only if
+                        // the rule's characters before the '*' did too.
                         if (i == plusCode.Length - 1)
                         {
-                            return true;
+                            return i == m_plusCode.Length - 2;
                         }
                     }// for.
                     return true;
@@ -423,11 +424,11 @@ namespace TigerLoaderCoreUtils
                         // Decrease plusLenCounter, a '?' stands for one character too.
                         plusLenCounter--;
 
-                        // Check if plusLenCounter equals -1. If it equals -1
-                        // it means that session plus code and given plus code match.
+                        // Check if plusLenCounter equals -1. If it equals -1 the given
+                        // plus code has ended, and it matches only if the rule's characters did too.
                         if (plusLenCounter == -1)
                         {
-                            return true;
+                            return i == 1;
                         }
                     }// for.
 
@@ -450,10 +451,11 @@ namespace TigerLoaderCoreUtils
                             }
                         }// !m_plusCode[i] = '?'
 
-                        // Check if the plus counter match the session plus code length.
+                        // Check if the given plus code has ended. It matches only if
+                        // the rule's characters before the '*' did too.
                         if (i == plusCode.Length - 1)
                         {
-                            return true;
+                            return i == m_plusCode.Length - 2;
                         }
                     }// for.
 

@@ -22,6 +22,9 @@ namespace TigerLoaderCoreUtils.Tests
             Assert.Equal(new[] { "S=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("XYZ"));
             Assert.Equal(new[] { "E=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("DEF"));
             Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("QQ"));
+            // A plus code shorter than the fixed part of a '*' rule does not match.
+            Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("Z"));
+            Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("D"));
         }
 
         [Fact]
@@ -31,8 +34,9 @@ namespace TigerLoaderCoreUtils.Tests
 
             Assert.Equal(new[] { "LD0.Z=3" }, PlusCodeRuleManager.GetPlusCodeRuleValues("XZY"));
             Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("XYZ"));
-            // A plus code that ends on the '?' matches as far as it goes, as with a '*' rule.
-            Assert.Equal(new[] { "LD0.A=1" }, PlusCodeRuleManager.GetPlusCodeRuleValues("AX"));
+            // A plus code shorter than the fixed part of the rule does not match.
+            Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("AX"));
+            Assert.Empty(PlusCodeRuleManager.GetPlusCodeRuleValues("Z"));
         }
 
         [Fact]
