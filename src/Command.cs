@@ -199,6 +199,13 @@ namespace TigerLoaderCoreUtils
                     }
                 }
 
+                // An escaped quote as the last character skips the save above, so the pending
+                // argument is saved here.
+                if (!tempParameter.Equals(String.Empty))
+                {
+                    arguments.Add(tempParameter);
+                }
+
                 if (!containsOnlyParameters)
                 {
                     // The name is resolved only after the whole line is scanned. An unknown name
@@ -225,14 +232,16 @@ namespace TigerLoaderCoreUtils
                 {
                     // Every argument is wrapped in quotes and separated by single spaces, so copy
                     // with "a b" and "c" gives copy "a b" "c". With no arguments the result is the
-                    // name followed by one space.
+                    // name followed by one space. A quote inside an argument is written as \", so
+                    // that it parses back as part of the argument.
+                    String argument = m_arguments[i].Replace("\"", "\\\"");
                     if (i == m_arguments.Count - 1)
                     {
-                        complete += "\"" + m_arguments[i] + "\"";
+                        complete += "\"" + argument + "\"";
                     }
                     else
                     {
-                        complete += "\"" + m_arguments[i] + "\"" + " ";
+                        complete += "\"" + argument + "\"" + " ";
                     }
                 }
 
@@ -264,15 +273,16 @@ namespace TigerLoaderCoreUtils
 
                 for (int i = 0; i < m_arguments.Count; i++)
                 {
-                    // Arguments are joined with spaces and no quotes, so "a b" and "c" give a b c.
-                    // Passed back through the setter, that text parses into three arguments.
+                    // Arguments are joined with spaces, and one with a space in it is wrapped in
+                    // quotes, so "a b" and "c" give "a b" c, which the setter parses back the same.
+                    String argument = m_arguments[i].Contains(" ") ? "\"" + m_arguments[i] + "\"" : m_arguments[i];
                     if (i == m_arguments.Count - 1)
                     {
-                        args += m_arguments[i];
+                        args += argument;
                     }
                     else
                     {
-                        args += m_arguments[i] + " ";
+                        args += argument + " ";
                     }
                 }
 

@@ -43,6 +43,10 @@ namespace TigerLoaderCoreUtils.Tests
             Assert.Equal("copy", command.CommandName);
             Assert.Equal(new[] { "b", "c d" }, command.Arguments);
             Assert.Equal("copy \"b\" \"c d\"", command.FullCommandLine);
+
+            // Text read from ArgumentsAsString sets the same arguments back.
+            command.ArgumentsAsString = command.ArgumentsAsString;
+            Assert.Equal(new[] { "b", "c d" }, command.Arguments);
         }
     }
 }
