@@ -133,8 +133,7 @@ namespace TigerLoaderCoreUtils
                     File.Delete(filePath);
                 }
                 GenerateEeprom7(prodInfo);
-                BinaryWriter bw;
-                bw = new BinaryWriter(File.Open(filePath, FileMode.Create));
+                using BinaryWriter bw = new BinaryWriter(File.Open(filePath, FileMode.Create));
                 bw.Write(m_content);
                 bw.Close();
             }

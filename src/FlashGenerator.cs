@@ -101,7 +101,7 @@ namespace TigerLoaderCoreUtils
                 }
 
                 // Writes m_content exactly as stored, adding no line break of its own.
-                StreamWriter sw = File.CreateText(fileName);
+                using StreamWriter sw = File.CreateText(fileName);
                 sw.Write(m_content);
                 sw.Close();
             }
@@ -170,8 +170,8 @@ namespace TigerLoaderCoreUtils
                 // Create a string builder
                 StringBuilder sb = new StringBuilder();
 
-                FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                StreamReader streamReader = new StreamReader(fileStream);
+                using FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                using StreamReader streamReader = new StreamReader(fileStream);
 
                 while (!streamReader.EndOfStream)
                 {

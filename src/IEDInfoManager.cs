@@ -197,7 +197,7 @@ namespace TigerLoaderCoreUtils
             {
                 // The StreamWriter constructor replaces any existing file, and enum values are
                 // written by name through ToString.
-                TextWriter twr = new StreamWriter(filePath);
+                using TextWriter twr = new StreamWriter(filePath);
 
                 foreach (IEDInfo iedInfo in m_IEDInfos)
                 {
@@ -230,8 +230,8 @@ namespace TigerLoaderCoreUtils
                 // missing file leaves the list empty.
                 m_IEDInfos.Clear();
 
-                FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                StreamReader streamReader = new StreamReader(fileStream);
+                using FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                using StreamReader streamReader = new StreamReader(fileStream);
 
                 while (!streamReader.EndOfStream)
                 {
@@ -267,7 +267,7 @@ namespace TigerLoaderCoreUtils
                     File.Delete(filePath);
                 }
 
-                TextWriter twr = new StreamWriter(filePath);
+                using TextWriter twr = new StreamWriter(filePath);
 
                 StringBuilder sb = new StringBuilder();
 

@@ -159,7 +159,7 @@ namespace TigerLoaderCoreUtils
                     File.Delete(filePath);
                 }
 
-                StreamWriter sw = File.CreateText(filePath);
+                using StreamWriter sw = File.CreateText(filePath);
                 sw.Write(sb.ToString());
                 sw.Close();
             }
@@ -205,8 +205,8 @@ namespace TigerLoaderCoreUtils
                     throw new Exception("Info file " + filePath + " not found.");
                 }
 
-                FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                StreamReader streamReader = new StreamReader(fileStream);
+                using FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                using StreamReader streamReader = new StreamReader(fileStream);
                 Boolean commandsSectionFound = false;
 
                 while (!streamReader.EndOfStream)

@@ -150,8 +150,8 @@ namespace TigerLoaderCoreUtils
                     }
 
                     // Open product info file.
-                    FileStream fileStream = new FileStream(prodinfo, FileMode.Open, FileAccess.Read);
-                    StreamReader reader = new StreamReader(fileStream);
+                    using FileStream fileStream = new FileStream(prodinfo, FileMode.Open, FileAccess.Read);
+                    using StreamReader reader = new StreamReader(fileStream);
 
                     // Go through all the lines in the file.
                     while (!reader.EndOfStream)
@@ -271,7 +271,7 @@ namespace TigerLoaderCoreUtils
                 productInfoStringBuilder.AppendLine("IEDPRODDATE=" + iedProdDate);
 
                 // Stream writer.
-                StreamWriter streamWriter = File.CreateText(filePath);
+                using StreamWriter streamWriter = File.CreateText(filePath);
 
                 // Write product info to a file.
                 streamWriter.Write(productInfoStringBuilder.ToString());

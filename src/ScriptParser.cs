@@ -204,7 +204,7 @@ namespace TigerLoaderCoreUtils
             {
                 // CreateText replaces an existing file. The output holds no production,
                 // pluscoderules or tut sections.
-                StreamWriter sw = File.CreateText(filePath);
+                using StreamWriter sw = File.CreateText(filePath);
                 sw.Write(sb.ToString());
                 sw.Close();
             }
@@ -229,8 +229,8 @@ namespace TigerLoaderCoreUtils
                     throw new Exception("Script file " + filePath + " not found.");
                 }
 
-                FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                StreamReader streamReader = new StreamReader(fileStream);
+                using FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                using StreamReader streamReader = new StreamReader(fileStream);
 
                 // Helper variables
                 Boolean productionSectionFound = false;

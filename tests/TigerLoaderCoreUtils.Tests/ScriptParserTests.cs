@@ -30,8 +30,11 @@ namespace TigerLoaderCoreUtils.Tests
         [Fact]
         public void ParseScriptFileRejectsUnsupportedSectionWithItsLineNumber()
         {
-            Exception exc = Assert.Throws<Exception>(() => new ScriptParser().ParseScriptFile(Write("script.txt", "[swload]", "copy a", "[Other]")));
+            string path = Write("script.txt", "[swload]", "copy a", "[Other]");
+            Exception exc = Assert.Throws<Exception>(() => new ScriptParser().ParseScriptFile(path));
             Assert.Contains("Line 3. Section other not supported.", exc.Message);
+            // The failed parse closes the file, so it can be opened alone again.
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
