@@ -59,9 +59,9 @@ namespace TigerLoaderCoreUtils
         private ushort m_initialValue;
 
         /// <summary>
-        /// Creates new instance of the CRC class.
+        /// Creates new instance of the CRC class in CRC16 mode.
         /// </summary>
-        public CRC() { }
+        public CRC() : this(CRCMode.CRC16) { }
 
         /// <summary>
         /// Create new instance of the CRC class.
