@@ -30,13 +30,13 @@ namespace TigerLoaderCoreUtils
         {
             try
             {
-                foreach (string dstr in macAddress.Split('-'))
+                foreach (string hexPair in macAddress.Split('-'))
                 {
                     int valLen = 0;
-                    byte[] vbuf = HexEncoder.GetBytes(dstr, out valLen);
-                    foreach (var dchar in vbuf)
+                    byte[] pairBytes = HexEncoder.GetBytes(hexPair, out valLen);
+                    foreach (var macByte in pairBytes)
                     {
-                        bytes.Add(dchar);
+                        bytes.Add(macByte);
                     }
                 }
             }
@@ -49,9 +49,9 @@ namespace TigerLoaderCoreUtils
         {
             try
             {
-                foreach (var dchar in value)
+                foreach (var character in value)
                 {
-                    bytes.Add(Convert.ToByte(dchar));
+                    bytes.Add(Convert.ToByte(character));
                 }
                 
                 if (nullTerminated)
@@ -78,8 +78,8 @@ namespace TigerLoaderCoreUtils
             {
                 CRC crc = new CRC(CRC.CRCMode.CRC16_IBM);
                 byte[] bytesArray = GetByteArray(bytes);
-                byte[] crcb = crc.ComputeChecksumBytes(bytesArray, bytesArray.Length);
-                foreach (byte b in crcb)
+                byte[] crcBytes = crc.ComputeChecksumBytes(bytesArray, bytesArray.Length);
+                foreach (byte b in crcBytes)
                 {
                     bytes.Add(b);
                 }
@@ -118,9 +118,9 @@ namespace TigerLoaderCoreUtils
         private static string ContentToString()
         {
             string strBytes = string.Empty;
-            foreach (var dbyte in m_content)
+            foreach (var contentByte in m_content)
             {
-                strBytes += (char)dbyte;
+                strBytes += (char)contentByte;
             }
             return strBytes;
         }
@@ -147,10 +147,10 @@ namespace TigerLoaderCoreUtils
         {
             string strBytes = string.Empty;
             int numberOfBytesPerLine = 0;
-            foreach (var dbyte in m_content)
+            foreach (var contentByte in m_content)
             {
                 numberOfBytesPerLine++;
-                strBytes += " 0x" + dbyte.ToString("X2");
+                strBytes += " 0x" + contentByte.ToString("X2");
                 if (numberOfBytesPerLine == 8)
                 {
                     strBytes += Environment.NewLine;

@@ -101,21 +101,21 @@ namespace TigerLoaderCoreUtils
             try
             {
                 // Flash content to string.
-                StringBuilder ordNum = new StringBuilder();
+                StringBuilder contentBuilder = new StringBuilder();
 
                 // Add order number.
-                ordNum.AppendLine(m_orderNumberLine + m_orderNumber);
+                contentBuilder.AppendLine(m_orderNumberLine + m_orderNumber);
 
                 // Add options.
                 foreach (string option in m_options)
                 {
-                    ordNum.AppendLine(option);
+                    contentBuilder.AppendLine(option);
                 }
 
                 // Add last line.
-                ordNum.AppendLine(m_lastLine);
+                contentBuilder.AppendLine(m_lastLine);
 
-                string fromFlash = ordNum.ToString();
+                string fromFlash = contentBuilder.ToString();
                 // Return result.
                 return fromFlash;
             }

@@ -80,7 +80,7 @@ namespace TigerLoaderCoreUtils
             }
         }
 
-        private BindingList<IEDInfo> GetSlotOInfos()
+        private BindingList<IEDInfo> GetSlot0Infos()
         {
             // GetIEDInfo throws when no record has this data point, so the slot 0 group fails
             // unless the point was recorded. The comparison is exact and case-sensitive: any other
@@ -108,13 +108,13 @@ namespace TigerLoaderCoreUtils
         }
         #endregion
 
-        public void AddIEDInfo(IEDInfo IEDI)
+        public void AddIEDInfo(IEDInfo iedInfo)
         {
             try
             {
                 // Duplicates are allowed; GetIEDInfo then returns the earliest record with a given
                 // data point.
-                m_IEDInfos.Add(IEDI);
+                m_IEDInfos.Add(iedInfo);
             }
             catch (Exception e)
             {
@@ -170,7 +170,7 @@ namespace TigerLoaderCoreUtils
                         {
                             // No record's category is compared with Slot0Identifier; the request
                             // is redirected to one of the two slot 0 identifier categories.
-                            return GetSlotOInfos();
+                            return GetSlot0Infos();
                         }
 
                         // All other
@@ -297,7 +297,7 @@ namespace TigerLoaderCoreUtils
                 // Slot 0 identifiers
                 sb.AppendLine("[SLOT0 IDENTIFIERS]");
                 sb.AppendLine("");
-                // Goes through GetSlotOInfos, so a missing XGGIO130 data point throws here and
+                // Goes through GetSlot0Infos, so a missing XGGIO130 data point throws here and
                 // aborts the whole report.
                 AddInfosToContent(InfoCategory.Slot0Identifier, ref sb);
                 sb.AppendLine("");

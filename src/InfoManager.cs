@@ -137,9 +137,9 @@ namespace TigerLoaderCoreUtils
                 sb.AppendLine(BuildSection(Sections.Commands.ToString()));
                 sb.AppendLine("");
 
-                foreach (SupportedCommand SupportedCommand in m_supportedCommands)
+                foreach (SupportedCommand supportedCommand in m_supportedCommands)
                 {
-                    sb.AppendLine(SupportedCommand.SupportedCommandName);
+                    sb.AppendLine(supportedCommand.SupportedCommandName);
                 }
 
                 sb.AppendLine(Environment.NewLine);

@@ -82,20 +82,20 @@ namespace TigerLoaderCoreUtils
             try
             {
                 // Get equals character.
-                int epluscharIndex = plusCodeRule.IndexOf('=');
+                int equalsCharIndex = plusCodeRule.IndexOf('=');
 
                 // Check that equal character exist.
-                if (epluscharIndex == -1)
+                if (equalsCharIndex == -1)
                 {
                     // Equal character not found, throw exception.
                     throw new Exception("Plus code rule not valid. Equal character not found.");
                 }
 
                 // Get plus code, everything before equals character.
-                m_plusCode = plusCodeRule.Substring(0, epluscharIndex);
+                m_plusCode = plusCodeRule.Substring(0, equalsCharIndex);
 
                 // Get arguments, everything after equals character.
-                string arguments = plusCodeRule.Substring(epluscharIndex + 1, plusCodeRule.Length - (epluscharIndex + 1));
+                string arguments = plusCodeRule.Substring(equalsCharIndex + 1, plusCodeRule.Length - (equalsCharIndex + 1));
                 
                 // oArguments is needed because argument values are
                 // marked with " character also.
