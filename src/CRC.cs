@@ -44,7 +44,7 @@ namespace TigerLoaderCoreUtils
         /// <summary>
         /// CRC mode variable
         /// </summary>
-        private int m_CRCMode;
+        private CRCMode m_CRCMode;
         /// <summary>
         /// CRC polynomial variable.
         /// </summary>
@@ -69,7 +69,7 @@ namespace TigerLoaderCoreUtils
         /// <param name="crcMode">CRC mode.</param>
         public CRC(CRCMode crcMode)
         {
-            m_CRCMode = (int)crcMode;
+            m_CRCMode = crcMode;
             switch (crcMode)
             {
                 case CRCMode.CRC16:
@@ -162,7 +162,7 @@ namespace TigerLoaderCoreUtils
             ushort crc = 0;
             switch (m_CRCMode)
             {
-                case (int)CRCMode.CRC16:
+                case CRCMode.CRC16:
                     {
                         crc = 0;
                         for (int i = 0; i < length; ++i)
@@ -172,8 +172,8 @@ namespace TigerLoaderCoreUtils
                         }
                     }
                     break;
-                case (int)CRCMode.CRC16_CCITT:
-                case (int)CRCMode.CRC16_IBM:
+                case CRCMode.CRC16_CCITT:
+                case CRCMode.CRC16_IBM:
                     {
                         crc = m_initialValue;
                         for (int i = 0; i < length; ++i)
@@ -196,11 +196,8 @@ namespace TigerLoaderCoreUtils
         {
             try
             {
-                byte[] result = null;
-                ushort crc = 0;
-                crc = ComputeChecksum(bytes, length);
-                result = new byte[] { (byte)(crc >> 8), (byte)(crc & 0xff) };
-                return result;
+                ushort crc = ComputeChecksum(bytes, length);
+                return new byte[] { (byte)(crc >> 8), (byte)(crc & 0xff) };
             }
             catch (Exception exc)
             {

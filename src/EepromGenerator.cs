@@ -32,8 +32,7 @@ namespace TigerLoaderCoreUtils
             {
                 foreach (string hexPair in macAddress.Split('-'))
                 {
-                    int valLen = 0;
-                    byte[] pairBytes = HexEncoder.GetBytes(hexPair, out valLen);
+                    byte[] pairBytes = HexEncoder.GetBytes(hexPair, out _);
                     foreach (var macByte in pairBytes)
                     {
                         bytes.Add(macByte);

@@ -115,9 +115,8 @@ namespace TigerLoaderCoreUtils
                 // Add last line.
                 contentBuilder.AppendLine(m_lastLine);
 
-                string fromFlash = contentBuilder.ToString();
                 // Return result.
-                return fromFlash;
+                return contentBuilder.ToString();
             }
             catch (Exception exc)
             {

@@ -51,9 +51,7 @@ namespace TigerLoaderCoreUtils
 
                 // Pieces go to the constructor in file order. SaveIEDInfosToFile writes them as
                 // Info, Category, DataPoint and Value.
-                IEDInfo IEDInfo1 = new IEDInfo(pieces[0], pieces[1], pieces[2], pieces[3]);
-
-                return IEDInfo1;
+                return new IEDInfo(pieces[0], pieces[1], pieces[2], pieces[3]);
             }
             catch (Exception e)
             {
